@@ -12,9 +12,9 @@ namespace Base36IdTestConsole
         /// Comparers on SortGuid put each list into a random order before a timed sort, so every
         /// timed sort starts from comparable unsorted input.
         /// </summary>
-        private static Comparison<StringIdItem> stringXyCompare = (x,y) => x.SortGuid.CompareTo(y.SortGuid);
-        private static Comparison<LongIdItem> longXyCompare = (x, y) => x.SortGuid.CompareTo(y.SortGuid);
-        private static Comparison<GuidIdItem> guidXyCompare = (x, y) => x.SortGuid.CompareTo(y.SortGuid);
+        private static Comparison<StringIdItem> stringSortGuidCompare = (x,y) => x.SortGuid.CompareTo(y.SortGuid);
+        private static Comparison<LongIdItem> longSortGuidCompare = (x, y) => x.SortGuid.CompareTo(y.SortGuid);
+        private static Comparison<GuidIdItem> guidSortGuidCompare = (x, y) => x.SortGuid.CompareTo(y.SortGuid);
         /// <summary>
         /// Default string comparison is culture-sensitive, which is the slower path the printed
         /// advice warns about.
@@ -105,9 +105,9 @@ namespace Base36IdTestConsole
             // This restart is overwritten by the next one, so the presort is never timed.
             sw.Restart();
             // "presort" to allow for faster results later
-            stringIdItems.Sort(stringXyCompare);
-            longIdItems.Sort(longXyCompare);
-            guidIdItems.Sort(guidXyCompare);
+            stringIdItems.Sort(stringSortGuidCompare);
+            longIdItems.Sort(longSortGuidCompare);
+            guidIdItems.Sort(guidSortGuidCompare);
             // Timing starts after the presort so only the id sort is measured.
             sw.Restart();
             // sort on string id
@@ -115,7 +115,7 @@ namespace Base36IdTestConsole
             sw.Stop();
             Console.WriteLine("\r\n String compare: Sorted {0:N0} in\t{1}", iterations, sw.Elapsed);
             // restore
-            stringIdItems.Sort(stringXyCompare);
+            stringIdItems.Sort(stringSortGuidCompare);
             sw.Restart();
             // sort on string id using ordinal
             stringIdItems.Sort(stringOrdinalIdCompare);
